@@ -1,0 +1,10 @@
+using UnityEngine;
+
+
+public class CreditClk : MonoBehaviour {
+
+	public void OnClick(){
+		// Loads the credit scene.
+		Application.LoadLevel ("credit");
+}
+}
