@@ -16,8 +16,8 @@ public class Scene : MonoBehaviour {
 		poseflag=true;
 	}
 	public void removepose(){
-		// Clearing the flag alone does not restore timeScale.
 		poseflag=false;
+		Time.timeScale=1;
 	}
 	public void Endless(){
 		SceneManager.LoadScene("Endless");
