@@ -37,8 +37,8 @@ namespace UnityEngine
         /// <summary>Afresh: no scene, time 0, keys released, prefs in the given file.</summary>
         public static void Reset(string prefsFile = null)
         {
-            objects.Clear(); routines.Clear(); invokes.Clear(); destroys.Clear(); prefabs.Clear(); builders.Clear();
-            loading.Clear();
+            Unload();
+            prefabs.Clear(); builders.Clear();
             sceneName = ""; nextScene = null; Errors = 0; frame = 0;
             Keys.Clear(); Axes.Clear(); Stick.Clear(); keysNow.Clear(); keysBefore.Clear();
             Time.time = 0; Time.deltaTime = 0; Time.timeScale = 1;
@@ -240,13 +240,17 @@ namespace UnityEngine
             }
         }
 
+        static void Unload()
+        {
+            foreach (var g in objects) { g.destroyed = true; g.components.ForEach(c => c.destroyed = true); }
+            objects.Clear(); routines.Clear(); invokes.Clear(); destroys.Clear(); loading.Clear();
+        }
+
         static void Switch()
         {
             string name = nextScene;
             nextScene = null;
-            foreach (var g in objects.ToArray()) { g.destroyed = true; g.components.ForEach(c => c.destroyed = true); }
-            objects.Clear(); routines.Clear(); invokes.Clear(); destroys.Clear();
-            loading.Clear();
+            Unload();
             var key = builders.Keys.FirstOrDefault(k => string.Equals(k, name, StringComparison.OrdinalIgnoreCase));
             sceneName = key ?? name;
             building = true;
