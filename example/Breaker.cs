@@ -79,7 +79,7 @@ namespace Example
                     var ball = Obj("Ball", paddle, typeof(Rigidbody), typeof(Ball)).Tag("Ball").At(0, 1, 0);
                     ball.C<Rigidbody>().isKinematic = true;
                     var p = paddle.C<Paddle>();
-                    (p.Ball, p.typhoon, p.deathParticles) = (ball, typhoon, deathParticles);
+                    (p.Ball, p.typhoon, p.deathParticles, p.hoo) = (ball, typhoon, deathParticles, Obj("Hoo", paddle).Off());
                     gm.muteki = Obj("Muteki", paddle).Off();
                     (gm.Paddle, gm.Ball, gm.yellowBall, gm.bricksPrefabs) = (paddle, ball, yellowBall, boards);
                     gm.bricks = BoardBlocks[0];
