@@ -140,6 +140,7 @@ namespace Example
         static string Format(object v) => v switch
         {
             null => "null",
+            Material m => "{mainTexture=" + Format(m.mainTexture) + ", offsets=" + Format(m.offsets) + "}",
             UnityEngine.Object o => o ? o.name : "null",
             float f => f.ToString("0.###", Inv),
             UnityEventBase e => e.listeners + " listeners",
