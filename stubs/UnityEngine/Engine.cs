@@ -32,7 +32,6 @@ namespace UnityEngine
         public static readonly Dictionary<string, float> Stick = new Dictionary<string, float>();
         internal static HashSet<KeyCode> keysNow = new HashSet<KeyCode>(), keysBefore = new HashSet<KeyCode>();
         public static IReadOnlyList<GameObject> Objects => objects;
-        public static string SceneName => sceneName;
 
         /// <summary>Afresh: no scene, time 0, keys released, prefs in the given file.</summary>
         public static void Reset(string prefsFile = null)
@@ -66,7 +65,7 @@ namespace UnityEngine
         }
 
         /// <summary>Calls a message by name, public or private; an exception is written and counted.</summary>
-        public static object Send(object target, string method, params object[] args)
+        internal static object Send(object target, string method, params object[] args)
         {
             var type = target.GetType();
             if (!methods.TryGetValue((type, method), out var m))
@@ -174,7 +173,7 @@ namespace UnityEngine
         {
             foreach (var g in objects.ToArray())
                 foreach (var b in g.components.OfType<MonoBehaviour>().ToArray())
-                    if (!b.destroyed && b.enabled && g.activeInHierarchy && which(b)) yield return b;
+                    if (!b.destroyed && g.activeInHierarchy && which(b)) yield return b;
         }
 
         /// <summary>Runs a coroutine up to its next yield; null and WaitForEndOfFrame wait for the next frame.</summary>

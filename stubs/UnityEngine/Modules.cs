@@ -24,7 +24,7 @@ namespace UnityEngine
 
     public class WaitForEndOfFrame { }
 
-    public enum KeyCode { None, Space, A, D, W }
+    public enum KeyCode { Space, A, D, W }
 
     public static class Input
     {
@@ -34,7 +34,7 @@ namespace UnityEngine
         public static float GetAxis(string axisName) => Engine.Axes.TryGetValue(axisName, out var v) ? v : 0;
     }
 
-    public enum ScreenOrientation { Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, Landscape = 3, LandscapeRight = 4 }
+    public enum ScreenOrientation { Portrait = 1, LandscapeLeft = 3, Landscape = 3 }
 
     public static class Screen
     {
@@ -66,7 +66,6 @@ namespace UnityEngine
 
         static void Save() => File.WriteAllLines(file, values.Select(p => p.Key + "=" + p.Value));
         public static bool HasKey(string key) => values.ContainsKey(key);
-        public static int GetInt(string key, int defaultValue = 0) => values.TryGetValue(key, out var v) && int.TryParse(v, out var i) ? i : defaultValue;
         public static void SetInt(string key, int value) { values[key] = value.ToString(); Save(); }
         public static void DeleteKey(string key) { values.Remove(key); Save(); }
     }
@@ -86,13 +85,9 @@ namespace UnityEngine
         internal string scene;
         public float progress { get; internal set; }
         public bool allowSceneActivation { get; set; } = true;
-        public bool isDone => progress >= 1;
     }
 
-    public class ResourceRequest : AsyncOperation
-    {
-        public Object asset { get; internal set; }
-    }
+    public class ResourceRequest : AsyncOperation { }
 
     /// <summary>Prefabs the host registered, else files in the Resources folder beside the build output.</summary>
     public static class Resources
@@ -116,7 +111,7 @@ namespace UnityEngine
         }
 
         public static ResourceRequest LoadAsync<T>(string path) where T : Object
-            => new ResourceRequest { asset = Load(path, typeof(T)), progress = 1 };
+            => new ResourceRequest { progress = 1 };
     }
 
     /// <summary>Physics is not simulated: velocity is kept, and AddForce changes it by one physics step of a 1 kg body.</summary>
@@ -132,7 +127,6 @@ namespace UnityEngine
     public class Collision
     {
         public GameObject gameObject { get; internal set; }
-        public Transform transform => gameObject.transform;
     }
 
     public class Material : Object

@@ -112,10 +112,7 @@ namespace UnityEngine
         public bool CompareTag(string tag) => gameObject.CompareTag(tag);
     }
 
-    public class Behaviour : Component
-    {
-        public bool enabled = true;
-    }
+    public class Behaviour : Component { }
 
     public class Coroutine
     {
