@@ -45,6 +45,7 @@ namespace Example
             var stdout = Console.Out;
             Console.SetOut(output);
             try { output.Write(Run(w)); }
+            catch (Exception e) { output.WriteLine("error: " + e.Message); }
             finally { Console.SetOut(stdout); }
             return output.ToString();
         }
@@ -71,7 +72,7 @@ namespace Example
                 case "stick": Engine.Stick[w[1]] = Num(w[2]); return "";
                 case "screen": Screen.SetResolution(int.Parse(w[1]), int.Parse(w[2]), true); return "";
                 case "scene":
-                    return string.Format(Inv, "scene {0} time={1:0.##} timeScale={2:0.##}\n", SceneManager.GetActiveScene().name, Time.time, Time.timeScale);
+                    return string.Format(Inv, "scene {0} time={1:0.##} timeScale={2:0.##} orientation={3}\n", SceneManager.GetActiveScene().name, Time.time, Time.timeScale, Screen.orientation);
                 case "tree":
                     var tree = new StringBuilder();
                     foreach (var root in Engine.Objects.Where(g => g.transform.parent == null && g.activeSelf).ToArray()) Tree(root, 0, tree);
@@ -81,7 +82,9 @@ namespace Example
             if (found.Length == 0) return "no object " + w[1] + "\n";
             switch (w[0])
             {
-                case "show": return Show(found[0]);
+                case "show":
+                    int nth = w.Length > 2 ? int.Parse(w[2]) - 1 : 0;
+                    return nth < found.Length ? Show(found[nth]) : "no object " + w[1] + " " + w[2] + "\n";
                 case "trigger":
                 case "collide":
                     var other = Engine.Find(w[2]);

@@ -38,7 +38,7 @@ namespace Example
                 var canvas = Ui("Canvas", null, typeof(SceneMaster), typeof(CheckTutorial), typeof(BeginSceneTrans), typeof(CreditClk), typeof(browser));
                 Ui("TitleImage", canvas, typeof(Image), typeof(TitleImageChanges));
                 Ui("SearchWindow", canvas, typeof(SearchWindow)).At(400, 0, 0);
-                Ui("ReturnButton", canvas, typeof(Image), typeof(Button));
+                Ui("ReturnButton", canvas);
                 Ui("EndNode", Ui("ScrollSystem", Ui("Tutorial", canvas, typeof(NextButton))));
             });
             foreach (var list in new[] { "ShopList1", "ShopList2" })
@@ -56,8 +56,8 @@ namespace Example
                 foreach (var part in new[] { "IntroductionText", "MenuText", "AdressText", "TELText" })
                     Ui("Text", Ui(part, content), typeof(Text));
                 Ui("ShopImage", canvas, typeof(Image));
-                Ui("Twitter", canvas, typeof(Image), typeof(Button));
-                Ui("FB", canvas, typeof(Image), typeof(Button));
+                Ui("Twitter", canvas);
+                Ui("FB", canvas);
             });
             Engine.RegisterScene("menu", () => Ui("Canvas", null, typeof(menuback), typeof(CreditClk)));
             Engine.RegisterScene("credit", () => Ui("Canvas", null, typeof(menuback)));

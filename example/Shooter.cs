@@ -31,7 +31,7 @@ namespace Example
             Engine.RegisterScene("F3GameTitle", () =>
             {
                 var canvas = Ui("Canvas", null, typeof(SceneMaster), typeof(GameTutorial));
-                canvas.C<GameTutorial>().Pannel = Ui("Pannel", canvas, typeof(Image));
+                canvas.C<GameTutorial>().Pannel = Ui("Pannel", canvas);
             });
             foreach (var stage in new[] { "F3Stage1", "F3Stage2", "F3Stage3", "F3Stage4", "F3FinalStage" })
                 Engine.RegisterScene(stage, () =>
@@ -39,8 +39,8 @@ namespace Example
                     Obj("GM", null, typeof(GM));
                     var canvas = Ui("Canvas", null);
                     Ui("ConUI", canvas);
-                    Ui("LastScore", Ui("GameOver", canvas, typeof(Image)), typeof(Text));
-                    Ui("GameClear", canvas, typeof(Image));
+                    Ui("LastScore", Ui("GameOver", canvas), typeof(Text));
+                    Ui("GameClear", canvas);
                     Ui("TimerText", canvas, typeof(Text));
                     Ui("ScoreText", canvas, typeof(Text));
                     Ui("BossHPSllider", canvas, typeof(Slider)).C<Slider>().maxValue = 30;

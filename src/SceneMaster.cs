@@ -168,10 +168,14 @@ using System.Collections;
     public void BackScene()
     {
         // Reads the scene saved most recently, then steps the index back so the next call returns
-        // the one before it.
+        // the one before it; below 0 it wraps to 9, as the ring does.
         NextSceneName = BackSceneName[BackSceneCount];
         TransCheck();
         BackSceneCount--;
+        if (BackSceneCount < 0)
+        {
+            BackSceneCount = 9;
+        }
     }
 
     public void BackScenefunction()

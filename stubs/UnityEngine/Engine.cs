@@ -258,9 +258,10 @@ namespace UnityEngine
             foreach (var g in objects.ToArray()) if (g.activeInHierarchy && !g.destroyed) Awaken(g);
         }
 
-        /// <summary>A contact found by the host: OnTriggerEnter or OnCollisionEnter on each side, naming the other.</summary>
+        /// <summary>A contact found by the host: OnTriggerEnter or OnCollisionEnter on each side, naming the other; none where either side is inactive.</summary>
         public static void Contact(GameObject a, GameObject b, bool trigger)
         {
+            if (!a.activeInHierarchy || !b.activeInHierarchy) return;
             foreach (var (self, other) in new[] { (a, b), (b, a) })
             {
                 if (!self.activeInHierarchy) continue;

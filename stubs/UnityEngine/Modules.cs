@@ -34,7 +34,8 @@ namespace UnityEngine
         public static float GetAxis(string axisName) => Engine.Axes.TryGetValue(axisName, out var v) ? v : 0;
     }
 
-    public enum ScreenOrientation { Portrait = 1, LandscapeLeft = 3, Landscape = 3 }
+    /// <summary>Landscape has a value of its own (the engine's equals LandscapeLeft), so what was set can be shown.</summary>
+    public enum ScreenOrientation { Portrait = 1, LandscapeLeft = 3, Landscape = 6 }
 
     public static class Screen
     {
@@ -147,7 +148,6 @@ namespace UnityEngine
         public void SetBool(string name, bool value) => parameters[name] = value;
         public void SetFloat(string name, float value) => parameters[name] = value;
         public void SetLayerWeight(int layerIndex, float weight) => parameters["layer" + layerIndex] = weight;
-        public bool GetBool(string name) => parameters.TryGetValue(name, out var v) && v is bool b && b;
     }
 
     public struct AnimatorStateInfo { }

@@ -68,7 +68,6 @@ namespace UnityEngine
             if (!was && activeInHierarchy) Engine.Awaken(this);
         }
 
-        public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
         public Component AddComponent(Type type)
         {
             var c = (Component)Activator.CreateInstance(type);
@@ -103,13 +102,10 @@ namespace UnityEngine
     {
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
-        public string tag { get => gameObject.tag; set => gameObject.tag = value; }
         public override string name { get => gameObject.name; set => gameObject.name = value; }
         public T GetComponent<T>() => gameObject.GetComponent<T>();
-        public Component GetComponent(Type type) => gameObject.GetComponent(type);
         public T[] GetComponentsInChildren<T>() => gameObject.GetComponentsInChildren<T>();
         public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
-        public bool CompareTag(string tag) => gameObject.CompareTag(tag);
     }
 
     public class Behaviour : Component { }

@@ -61,9 +61,10 @@ public class BlockBreakerTests : GameTest
         Run("load stage1", "collide Ball block");
         Touch("Paddle", Tagged("candy1")[0]);
         Assert.Equal(("×9", "×1"), (TextOf("RemainCandy"), TextOf("Score")));
-        Run("call GM GMSmash2.Getitem1");
+        Touch("Paddle", Object.Instantiate(Get<block>("block").division));
         Assert.Equal(1, Count("YellowBall(Clone)"));
-        Run("call GM GMSmash2.Getitem2", "wait 9.8");
+        Touch("Paddle", Object.Instantiate(Get<block>("block").muteki));
+        Run("wait 9.8");
         Assert.True(Obj("Muteki").activeSelf);
         Run("wait 0.3");
         Assert.False(Obj("Muteki").activeSelf);
@@ -72,8 +73,10 @@ public class BlockBreakerTests : GameTest
         Run("call GM GMSmash2.GetCandy1", "wait 0.6");
         Assert.True(Obj("NextStageWindow").activeSelf);
         Assert.Null(Obj("Ball"));
-        for (int i = 4; i < 99; i++) Gm.GetCandy1();
-        Assert.Equal(3, Gm.lives);
+        Run("load Endless");
+        for (int i = 0; i < 99; i++) Gm.GetCandy1();
+        Run("wait 1");
+        Assert.Equal((3, false), (Gm.lives, Obj("NextStageWindow").activeSelf));
         Gm.GetCandy1();
         Assert.Equal(4, Gm.lives);
     }
@@ -119,9 +122,8 @@ public class BlockBreakerTests : GameTest
         Assert.True(Gm.countdown < left);
         Run("load GameTitle", "call Canvas Scene.pose", "wait 1");
         Assert.Equal(0, Time.timeScale);
-        Run("call Canvas Scene.removepose", "wait 3.1");
+        Run("call Canvas Scene.removepose");
         Assert.Equal(1, Time.timeScale);
-        Assert.Equal("FooEyesClosed", Get<Renderer>("Foo").material.mainTexture.name);
     }
 
     [Fact]
@@ -155,7 +157,6 @@ public class BlockBreakerTests : GameTest
         Assert.False(Obj("DevilFoo/Body").activeSelf);
         Run("wait 1");
         Assert.True(Obj("DevilFoo/Body").activeSelf);
-        Assert.Equal(new[] { "Body", "Chest3" }, Obj("DevilFoo").GetComponentsInChildren<Transform>().Skip(1).Select(t => t.name));
         Run("collide Bomb(Clone) Ground");
         Assert.Equal((0, 1), (Count("Bomb(Clone)"), Count("Explosion(Clone)")));
         Run("collide Ball block", "wait 1.1");

@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -10,7 +9,7 @@ public class EventAppTests : GameTest
     public void OpeningPlaysThenOpensMainAfterThreeSeconds()
     {
         Run("load Opening", "call Foo FooOpScript.OpStart", "wait 2.9");
-        Assert.True(Get<Animator>("Foo").GetBool("OpStart"));
+        Assert.True(Get<Animator>("Foo").parameters["OpStart"] is true);
         Assert.Equal("Opening", Scene);
         Run("wait 0.2");
         Assert.Equal("main", Scene);
@@ -121,9 +120,9 @@ public class EventAppTests : GameTest
     [Fact]
     public void WipeRunsDownAfterTheFirstLaunch()
     {
-        Run("load ShopList1");
+        Run("load main");
         Assert.Null(Obj("Panel(Clone)"));
-        File.WriteAllText(Prefs, "Init=1\n");
+        Run("call Canvas/Tutorial NextButton.EndTutorial", "wait 0.5");
         Restart();
         Run("load ShopList1", "wait 0.2");
         Assert.InRange(Get<Image>("Canvas/Panel(Clone)").fillAmount, 0.3f, 0.8f);

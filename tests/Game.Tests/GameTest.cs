@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Example;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -23,6 +24,10 @@ public abstract class GameTest
         CSVReader.csvDatas.Clear();
         CSVReader.NodeLayOutBool = true;
         SceneMaster.TransBool = true;
+        BossEnemy.BossHP = 30;
+        var history = BindingFlags.NonPublic | BindingFlags.Static;
+        typeof(SceneMaster).GetField("BackSceneName", history).SetValue(null, new string[10]);
+        typeof(SceneMaster).GetField("BackSceneCount", history).SetValue(null, 0);
     }
 
     protected void Restart() => Commands.Start(Prefs);

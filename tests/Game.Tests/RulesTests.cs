@@ -56,6 +56,18 @@ public class RulesTests : GameTest
     }
 
     [Fact]
+    public void BackWrapsRoundTheRingOfTen()
+    {
+        SceneMaster.TransBool = false;
+        Run("load main");
+        for (int i = 0; i < 5; i++) Run("call Canvas SceneMaster.Menu", "call Canvas/List SceneMaster.Home");
+        Run("call Canvas SceneMaster.BackScene");
+        Assert.Equal("ShopList2", Scene);
+        Run("call Canvas/List SceneMaster.BackScene");
+        Assert.Equal(("main", 0), (Scene, Engine.Errors));
+    }
+
+    [Fact]
     public void TriggerHitOnABlockAlwaysDropsCandy1()
     {
         Run("load stage1");

@@ -49,7 +49,7 @@ public class ShooterTests : GameTest
     public void EnemiesSpawnNearASpawnPointUpToNine()
     {
         Run("load F3Stage3", "wait 3.5");
-        while (Enemies.Length == 0) Engine.Frame();
+        for (int i = 0; i < 90 && Enemies.Length == 0; i++) Engine.Frame();
         var spawns = Engine.Find("EnemySpawns").Single().GetComponentsInChildren<Transform>().Skip(1).Select(t => t.position);
         var at = Enemies[0].transform.position;
         Assert.Contains(spawns, s => System.Math.Abs(at.x - s.x) <= 30 && System.Math.Abs(at.z - s.z) <= 30 && at.y == s.y);
@@ -107,9 +107,9 @@ public class ShooterTests : GameTest
     public void TyphoonShowsForALittleWhile()
     {
         Run("load F3Stage1", "call Player PlayerMovement.Typhoon");
-        Assert.True(Obj("TyphoonEffect").activeSelf && Get<Animator>("Player").GetBool("Typhoon"));
+        Assert.True(Obj("TyphoonEffect").activeSelf && Get<Animator>("Player").parameters["Typhoon"] is true);
         Run("wait 0.8");
-        Assert.False(Obj("TyphoonEffect").activeSelf || Get<Animator>("Player").GetBool("Typhoon"));
+        Assert.False(Obj("TyphoonEffect").activeSelf || Get<Animator>("Player").parameters["Typhoon"] is true);
     }
 
     [Fact]
@@ -119,7 +119,7 @@ public class ShooterTests : GameTest
         Assert.Equal((4, 4, 1), (PlayerMovement.LifePoint, Obj("HPGage").transform.childCount, Plays("DamageSE")));
         for (int i = 0; i < 4; i++) Run("wait 0.4", "trigger Player Enemy2(Clone)");
         Assert.Equal((0, 1), (PlayerMovement.LifePoint, Plays("DeathSE")));
-        Assert.True(Get<Animator>("Player").GetBool("Die"));
+        Assert.True(Get<Animator>("Player").parameters["Die"] is true);
         Assert.True(Obj("GameOver").activeSelf);
     }
 
