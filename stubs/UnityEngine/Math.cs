@@ -27,7 +27,6 @@ namespace UnityEngine
         public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
         public static Vector3 operator -(Vector3 a) => new Vector3(-a.x, -a.y, -a.z);
         public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
-        public static Vector3 operator *(float d, Vector3 a) => a * d;
         public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
         public static bool operator ==(Vector3 a, Vector3 b) => (a - b).magnitude < 1e-5f;
         public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
@@ -154,6 +153,5 @@ namespace UnityEngine
         static System.Random rng = new System.Random();
         public static void InitState(int seed) => rng = new System.Random(seed);
         public static int Range(int min, int max) => max > min ? rng.Next(min, max) : min;
-        public static float Range(float min, float max) => min + (float)rng.NextDouble() * (max - min);
     }
 }
