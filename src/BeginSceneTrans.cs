@@ -11,7 +11,7 @@ public class BeginSceneTrans : MonoBehaviour
 {
 	RectTransform prefabitem;
 	Image Panel;
-	float fadeInTime;
+	float fadeInTime = 1;
 
 	void Start()
 	{

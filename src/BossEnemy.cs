@@ -6,8 +6,8 @@ using UnityEngine.AI;
 public class BossEnemy : MonoBehaviour
 {
     /// <summary>
-    /// Static, so the value survives scene loads. GameTutorial resets it to 30 and GM sets it to 25
-    /// on the final stage.
+    /// Static, so the value survives scene loads. GameTutorial and GM reset it to 30, and GM sets it
+    /// to 25 on the final stage.
     /// </summary>
     public static int BossHP = 30;
     Transform player;
@@ -60,7 +60,7 @@ public class BossEnemy : MonoBehaviour
             // The death check runs before the decrement, so the hit that brings HP to 0 does not
             // kill. The next bullet hit starts Die. Neither branch runs with less than 1 s left on
             // the timer.
-            if (GM.timer >= 1 && BossHP <= 0)
+            if (GM.timer >= 1 && BossHP <= 0 && !Dying)
             {
                 StartCoroutine("Die");
                 Dying = true;

@@ -48,11 +48,12 @@ public class EnemyMove : MonoBehaviour
 
     private void OnTriggerEnter(Collider col)
     {
-        if (col.gameObject.CompareTag("Bullet"))
+        if (!Dying && col.gameObject.CompareTag("Bullet"))
         {
-            // Reset because a typhoon hit may have set a longer delay.
+            // A bullet hit explodes at once.
             deathTime = 0.0f;
             StartCoroutine("Die");
+            Dying = true;
 
             // Score is the number of hits still needed. It stops at 0 and does not count once less
             // than 1 s remains.
@@ -64,7 +65,7 @@ public class EnemyMove : MonoBehaviour
             EnemySpawn.EnemyCount--;
         }
 
-        if (col.gameObject.CompareTag("Typhoon"))
+        if (!Dying && col.gameObject.CompareTag("Typhoon"))
         {
             //ノックバック
             gameObject.GetComponent<Rigidbody>().AddForce(-transform.forward * 2000.0f);
@@ -72,6 +73,7 @@ public class EnemyMove : MonoBehaviour
             // A 0.5 s delay leaves the knockback visible before the explosion.
             deathTime = 0.5f;
             StartCoroutine("Die");
+            Dying = true;
 
             if (GM.timer >= 1 && GM.Score > 0)
             {

@@ -52,6 +52,7 @@ public class GM : MonoBehaviour
         // The previous round may have left timeScale near 0.
         Time.timeScale = 1f;
         GameClearFlag = false;
+        BossEnemy.BossHP = 30;
         ConUI = GameObject.Find("ConUI");
         GameOverText = GameObject.Find("GameOver");
         GameClear = GameObject.Find("GameClear");

@@ -28,6 +28,7 @@ public class GMSmash2 : MonoBehaviour {
 	public int lives = 3;//自機
 	public float countdown = 40;//40秒カウントダウン
 	private int candy3;//アメ
+	private int penalty;//減点
 	public float manpukuscore;//カウントダウン+アメ
 	public GameObject[] bricksPrefabs;//ブロック
 	public GameObject remaincandy;//残りアメの数
@@ -63,9 +64,8 @@ public class GMSmash2 : MonoBehaviour {
 	}
 	
 	void Update () {
-		// Recomputed every frame from candy2 and countdown, so the subtraction done in LoseLife is
-		// overwritten on the next frame.
-		manpukuscore = candy2+countdown;//マンプクスコアをキャンディーとタイムに設定
+		// Recomputed every frame from candy2 and countdown, less the 10 points LoseLife takes per life.
+		manpukuscore = candy2+countdown-penalty;//マンプクスコアをキャンディーとタイムに設定
 		if(timeflag){//ゲームスタートが押されたら
 			countdown -= Time.deltaTime;//時間を減らす
 		}
@@ -197,8 +197,8 @@ public class GMSmash2 : MonoBehaviour {
 	/// </summary>
 	public void LoseLife(){//自機が死んだら
 		lives--;//-１
-		Destroy(yellowBall);//黄色いボールを消す
-		manpukuscore -=10;//10点くらう
+		foreach(cloneBall clone in FindObjectsOfType<cloneBall>()){Destroy(clone.gameObject);}//黄色いボールを消す
+		penalty +=10;//10点くらう
 		CheckGameOver();
 	}
 	public void DestroyBrick(){

@@ -172,8 +172,8 @@ public class PlayerMovement : MonoBehaviour
                 // After the decrement, LifePoint indexes the last remaining heart.
                 Destroy(Hearts[LifePoint]);
                 DamageSE.GetComponent<AudioSource>().Play();
-                StartCoroutine("Damage");
             }
+            StartCoroutine("Damage");
             if (LifePoint <= 0)
             {
                 DeathFooSE.GetComponent<AudioSource>().Play();

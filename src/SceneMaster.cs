@@ -168,7 +168,11 @@ using System.Collections;
     public void BackScene()
     {
         // Reads the scene saved most recently, then steps the index back so the next call returns
-        // the one before it; below 0 it wraps to 9, as the ring does.
+        // the one before it; below 0 it wraps to 9, as the ring does. An empty slot leaves Back idle.
+        if (BackSceneName[BackSceneCount] == null)
+        {
+            return;
+        }
         NextSceneName = BackSceneName[BackSceneCount];
         TransCheck();
         BackSceneCount--;
@@ -236,7 +240,7 @@ using System.Collections;
         while (async.progress < 0.9f)
         {
             //アセットの読込み度合いをプログレスバーに反映
-            ProgressBar.value = resReq.progress;
+            ProgressBar.value = async.progress;
 
             //1フレーム飛ばす
             yield return new WaitForEndOfFrame();

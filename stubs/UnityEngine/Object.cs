@@ -34,7 +34,10 @@ namespace UnityEngine
         }
 
         public static T FindObjectOfType<T>() where T : Object
-            => Engine.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().FirstOrDefault();
+            => FindObjectsOfType<T>().FirstOrDefault();
+
+        public static T[] FindObjectsOfType<T>() where T : Object
+            => Engine.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().ToArray();
     }
 
     public class GameObject : Object

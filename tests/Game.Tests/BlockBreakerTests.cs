@@ -84,8 +84,8 @@ public class BlockBreakerTests : GameTest
     [Fact]
     public void BallOnPaddleCostsALifeAndBothComeBack()
     {
-        Run("load stage1", "trigger Paddle Ball");
-        Assert.Equal(("×2", 1), (TextOf("Lives"), Count("DeathParticles(Clone)")));
+        Run("load stage1", "call GM GMSmash2.Getitem1", "trigger Paddle Ball");
+        Assert.Equal(("×2", 1, 0), (TextOf("Lives"), Count("DeathParticles(Clone)"), Count("YellowBall(Clone)")));
         Assert.False(Obj("Paddle").activeSelf || Obj("Ball").activeSelf);
         Run("wait 2");
         Assert.True(Obj("Paddle").activeSelf && Obj("Ball").activeSelf);

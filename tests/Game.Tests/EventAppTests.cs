@@ -46,6 +46,9 @@ public class EventAppTests : GameTest
         Assert.Equal("ShopList2", Scene);
         Run("call Canvas/List SceneMaster.BackScene");
         Assert.Equal("main", Scene);
+        SceneMaster.TransBool = true;
+        Run("call Canvas SceneMaster.BackScene", "wait 1");
+        Assert.Null(Obj("LoadUI(Clone)"));
     }
 
     [Fact]
@@ -124,9 +127,9 @@ public class EventAppTests : GameTest
         Assert.Null(Obj("Panel(Clone)"));
         Run("call Canvas/Tutorial NextButton.EndTutorial", "wait 0.5");
         Restart();
-        Run("load ShopList1", "wait 0.2");
+        Run("load ShopList1", "wait 0.7");
         Assert.InRange(Get<Image>("Canvas/Panel(Clone)").fillAmount, 0.3f, 0.8f);
-        Run("wait 0.5");
+        Run("wait 1");
         Assert.Null(Get<Image>("Canvas/Panel(Clone)"));
     }
 

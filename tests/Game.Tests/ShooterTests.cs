@@ -98,7 +98,8 @@ public class ShooterTests : GameTest
         Assert.Equal((0, 1), (Count("Enemy0(Clone)"), Count("Explosion(Clone)")));
         Run("call Player PlayerMovement.Typhoon", "trigger Enemy1(Clone) TyphoonEffect");
         Assert.True(Body("Enemy1(Clone)").velocity.y > 0);
-        Assert.Equal(18, GM.Score);
+        Hit("Enemy1(Clone)");
+        Assert.Equal((18, 0), (GM.Score, EnemySpawn.EnemyCount));
         Run("wait 0.5");
         Assert.Equal(0, Count("Enemy1(Clone)"));
     }
@@ -160,6 +161,8 @@ public class ShooterTests : GameTest
         Assert.Equal((0, 1), (Count("Boss"), Count("Explosion(Clone)")));
         Run("wait 2");
         Assert.Equal("EndScene", Scene);
+        Run("load F3Stage1");
+        Assert.Equal(0, Engine.Errors);
     }
 
     [Fact]
