@@ -12,7 +12,7 @@ public class BtnGenerator : MonoBehaviour {
 	GameObject canvas;
 	Button button;
     Image[] ShopImage=new Image[2];
-	SceneMaster A;
+	SceneMaster Transmethod;
 	public static int BtnNumber;
 	static string WhatImagefolda;
 
@@ -23,7 +23,7 @@ public class BtnGenerator : MonoBehaviour {
 		TitleText.text=CSVReader.csvDatas[0][0];
 		canvas=GameObject.Find("Canvas");
 
-		A = GetComponent<SceneMaster> ();
+		Transmethod = GetComponent<SceneMaster> ();
 		if(!CSVReader.NodeLayOutBool){
 			OneLineButtonGenerate();
 		}else if(CSVReader.NodeLayOutBool){
@@ -46,14 +46,11 @@ public class BtnGenerator : MonoBehaviour {
 			item = Instantiate(VerticalNode);
             item.SetParent(transform,false);
 			button = item.GetComponent<Button>();
-			GameObject HaahaA = null;
 			button.onClick.AddListener(() => {
-                    // This always passes null.
-                    A.ShopIntroduction(HaahaA);
+                    Transmethod.ShopIntroduction(null);
                     });
-			Button button2 = item.GetComponent<Button> ();
 			// Stores the CSV row index in the static BtnNumber when the button is clicked.
-			AddButtonEvent (button2, fooLoop);
+			AddButtonEvent (button, fooLoop);
 		}
 	}
 
@@ -76,12 +73,10 @@ public class BtnGenerator : MonoBehaviour {
 			RectTransform Node=Instantiate(HorizontalNode);
             Node.SetParent(item,false);
 			button = Node.GetComponent<Button>();
-			GameObject HaahaA = null;
 			button.onClick.AddListener(() => {
-                    A.ShopIntroduction(HaahaA);
+                    Transmethod.ShopIntroduction(null);
                     });
-			Button button2 = Node.GetComponent<Button> ();
-			AddButtonEvent (button2, fooLoop);
+			AddButtonEvent (button, fooLoop);
 		}
 	}
 			    
@@ -90,11 +85,11 @@ public class BtnGenerator : MonoBehaviour {
         //イベントをボタンに登録します。
         button.onClick.AddListener(() =>
         {
-            DoSomething(num);
+            SetBtnNumber(num);
         });
     }
 
-    void DoSomething(int num)
+    void SetBtnNumber(int num)
     {
 		BtnNumber=num;
     }
