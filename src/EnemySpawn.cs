@@ -27,9 +27,9 @@ public class EnemySpawn : MonoBehaviour
         // At most 9 enemies at once, and none after time runs out.
         if (EnemyCount < 9 && GM.timer > 0)
         {
-            GameObject man = Instantiate(Enemy[Num]) as GameObject;
+            GameObject enemy = Instantiate(Enemy[Num]);
             // The integer Random.Range gives offsets from -30 to 29 on x and z.
-            man.transform.position = Spawns[Num].position + new Vector3(Random.Range(-30, 30), 0, Random.Range(-30, 30));
+            enemy.transform.position = Spawns[Num].position + new Vector3(Random.Range(-30, 30), 0, Random.Range(-30, 30));
             EnemyCount++;
         }    
     }

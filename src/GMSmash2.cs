@@ -137,7 +137,7 @@ public class GMSmash2 : MonoBehaviour {
 	/// Uses number as it is at call time; in Start that is the default 0.
 	/// </summary>
 	public void Setup(){
-		clonebricks = Instantiate(bricksPrefabs[number],transform.position,Quaternion.identity)as GameObject;//ブロックを生成
+		clonebricks = Instantiate(bricksPrefabs[number],transform.position,Quaternion.identity);//ブロックを生成
 	}
 	/// <summary>
 	/// Runs when bricks drops below 1: it swaps in a random board and sets bricks to that board's
@@ -148,7 +148,7 @@ public class GMSmash2 : MonoBehaviour {
 		if(bricks<1){//減らしていって１まできたら
 			Destroy(clonebricks);//プレハブを消す
 			number = UnityEngine.Random.Range(0,bricksPrefabs.Length);//次のブロックをランダムにきめる
-			clonebricks = Instantiate(bricksPrefabs[number],transform.position, Quaternion.identity)as GameObject;//ブロックを生成
+			clonebricks = Instantiate(bricksPrefabs[number],transform.position, Quaternion.identity);//ブロックを生成
 			if(number == 0){
 				bricks = 25;
 			}else if(number == 1){

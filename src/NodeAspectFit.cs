@@ -8,7 +8,7 @@ public class NodeAspectFit : MonoBehaviour {
         // matches and the editor size stays.
         float aspect = (float)Screen.width / Screen.height;
 
-        RectTransform node = gameObject.GetComponent(typeof(RectTransform)) as RectTransform;
+        RectTransform node = gameObject.GetComponent<RectTransform>();
 
         if (aspect > 0.7f)
         {

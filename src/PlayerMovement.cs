@@ -44,10 +44,9 @@ public class PlayerMovement : MonoBehaviour
         // One heart per life point. Hearts are destroyed from the last index down as life drops.
         for (int i = 0; i < LifePoint; i++)
         {
-            GameObject man = Instantiate(Heart) as GameObject;
-            Hearts[i] = man;
+            Hearts[i] = Instantiate(Heart);
             // false keeps the prefab's UI layout under the HP gauge.
-            man.transform.SetParent(HP.transform, false);
+            Hearts[i].transform.SetParent(HP.transform, false);
 
         }
     }

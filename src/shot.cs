@@ -23,7 +23,7 @@ public class shot : MonoBehaviour
     public void Shot()
     {
         GameObject newBall;
-        newBall = Instantiate(Ball) as GameObject;
+        newBall = Instantiate(Ball);
         newBall.transform.position = spawn.position;
         newBall.transform.rotation = spawn.rotation;
         // Force uses this object's forward, not the spawn point's, plus a small downward push.
