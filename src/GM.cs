@@ -22,14 +22,11 @@ public class GM : MonoBehaviour
     /// Set on game over as well as on clear. It stops the timer and starts the slowdown.
     /// </summary>
     public static bool GameClearFlag = false;
-    private float test;
-    private float test2;
+    private float SlowDownTime;
 
     private float Respawn;
     private int SpawnNum;
     private EnemySpawn pop;
-
-    GameObject refObj;
 
     GameObject TimerText;
     GameObject GameOverText;
@@ -64,8 +61,7 @@ public class GM : MonoBehaviour
         TimeLimit = GameObject.Find("/Canvas/Introduction/TimeLimit");
         GoalScore = GameObject.Find("/Canvas/Introduction/GoalScore");
 
-        refObj = GameObject.Find("EnemySpawns");
-        pop = refObj.GetComponent<EnemySpawn>();
+        pop = GameObject.Find("EnemySpawns").GetComponent<EnemySpawn>();
 
         ConUI.SetActive(true);
         GameClear.SetActive(false);
@@ -145,10 +141,8 @@ public class GM : MonoBehaviour
         {
             // deltaTime shrinks as timeScale falls, so time slows gradually toward 0, reaching
             // roughly 0.37 after one real second.
-            test2 += Time.deltaTime;
-            test = Mathf.Lerp(1f, 0f, test2);
-
-            Time.timeScale = test;
+            SlowDownTime += Time.deltaTime;
+            Time.timeScale = Mathf.Lerp(1f, 0f, SlowDownTime);
         }
 
         //導入秒数に入ったら、タイマーが減る
