@@ -39,16 +39,16 @@ public class LinkPage : MonoBehaviour {
     /// </summary>
     public void OpenLinkWeb(int BtnNum)
     {
-        Application.OpenURL(string.Empty + BazaruOfficialLink[BtnNum]);
+        Application.OpenURL(BazaruOfficialLink[BtnNum]);
     }
 
     public void OpenLinkShopTwitter()
     {
-        Application.OpenURL(string.Empty + CSVReader.csvDatas[BtnGenerator.BtnNumber][6]);
+        Application.OpenURL(CSVReader.csvDatas[BtnGenerator.BtnNumber][6]);
     }
     public void OpenLinkShopFB()
     {
-        Application.OpenURL(string.Empty + CSVReader.csvDatas[BtnGenerator.BtnNumber][7]);
+        Application.OpenURL(CSVReader.csvDatas[BtnGenerator.BtnNumber][7]);
     }
 
 }
