@@ -221,10 +221,8 @@ using System.Collections;
     private IEnumerator LoadData()
     {
         //新しいシーンのローディング
-        async
-
-            //シーン名は、各ボタンに振り分けた物を参照するようにする
-            = SceneManager.LoadSceneAsync(NextSceneName);
+        //シーン名は、各ボタンに振り分けた物を参照するようにする
+        async = SceneManager.LoadSceneAsync(NextSceneName);
 
         //アセットのロードが終わってもフックする
         async.allowSceneActivation = false;
