@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The rules and branches the jobs rest on.</summary>
+/// <summary>The rules and branches the game's features rest on.</summary>
 public class RulesTests : GameTest
 {
     static void Hit(string target) => Run("call Player shot.Shot", $"trigger {target} Bullet(Clone)");
